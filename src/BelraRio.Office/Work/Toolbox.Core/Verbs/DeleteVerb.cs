@@ -1,0 +1,40 @@
+using BelraRio.Framework;
+
+namespace BelraRio.Toolbox
+{
+    [AddIn("Verbs.Toolbox.Delete")]
+    [VerbAttribute("Toolbox", "Delete")]
+    class DeleteVerb : ToolboxVerb
+    {
+        public DeleteVerb(VerbID id)
+            : base(id)
+        { }
+
+        public override bool Enabled
+        {
+            get
+            {
+                IToolboxWorkshopProvider provider = GetSpareService<IToolboxWorkshopProvider>();
+                if (provider.ActiveWorkshop != null)
+                {
+                    IVerbService service = provider.ActiveWorkshop.GetService<IVerbService>();
+                    IVerb undo = service.GetVerb(new VerbID("Workshop", "SmartDelete"));
+                    return undo != null && undo.Enabled;
+                }
+                return false;
+            }
+        }
+
+        protected override IAction ExecuteCore(object arg)
+        {
+            IToolboxWorkshopProvider provider = GetSpareService<IToolboxWorkshopProvider>();
+            if (provider.ActiveWorkshop != null)
+            {
+                IVerbService service = provider.ActiveWorkshop.GetService<IVerbService>();
+                IVerb undo = service.GetVerb(new VerbID("Workshop", "SmartDelete"));
+                undo.Execute(null);
+            }
+            return null;
+        }
+    }
+}
