@@ -29,6 +29,8 @@ namespace BelraRio.Toolbox
             uiService = Service.GetService<IToolboxUIService>();
 
             this.Service.VisibilityChanged += new EventHandler(ToolboxService_VisibilityChanged);
+            uiService.Showing += new EventHandler(RestructWndIfNull);
+            uiService.Collapsing += new EventHandler(RestructWndIfNull);
         }
 
         #endregion
@@ -98,7 +100,7 @@ namespace BelraRio.Toolbox
         {
 
 
-            if (Service.Visibility == Framework.Visibility.Visible)
+            if (Service.Visibility == Visibility.Visible)
             {
                 uiService.Show();
                 Service.GetService<IToolboxToolbarService>().UpdateStatus();

@@ -3,7 +3,6 @@ using System.Linq;
 using BelraRio.Framework;
 using System.Windows;
 
-using BelraRio.Framework.Runtime.Interop;
 
 namespace BelraRio.Toolbox
 {
@@ -198,7 +197,7 @@ namespace BelraRio.Toolbox
                 customWindowWrapper.Handle.ShowActivated = false;
                 
                 double width = SystemParameters.PrimaryScreenWidth;
-                if (ui.Alignment == Alignment.Left)
+                if (ui.Alignment == HorizontalAlignment.Left)
                 {
                     customWindowWrapper.Handle.Left = 100;
                     customWindowWrapper.Handle.Top = 140;

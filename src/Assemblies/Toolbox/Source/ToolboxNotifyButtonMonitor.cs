@@ -68,7 +68,7 @@ namespace BelraRio.Toolbox
         {
             var contextMenuService = this.Service.GetService<IToolboxContextMenuService>();
 
-            contextMenuService.ModifyText(minimizeVerbID.Id, this.Service.Visibility == ToolVisibility.Collapsed ? hidemenuText : showmenuText);
+            contextMenuService.ModifyText(minimizeVerbID.Id, this.Service.Visibility == System.Windows.Visibility.Collapsed ? showmenuText : hidemenuText);
 
             var cMenu = contextMenuService.Get(notifyMenuName);
             contextMenuService.UpdateStatus(notifyMenuName);

@@ -7,8 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Interop;
 
-using BelraRio.Toolbox.Primitive;
-using BelraRio.Toolbox.Primitives;
 
 namespace BelraRio.Toolbox
 {

@@ -332,7 +332,7 @@ namespace BelraRio.Toolbox
                     return;
                 }
             }
-            if (e.Type == ToolChangeType.Remove)
+            if (e.Type == ToolChangeType.Delete)
             {
                 IToolboxToolbarService toolboxToolbarService = this.Service.GetService<IToolboxToolbarService>();
                 IToolbarButton button = toolboxToolbarService.GetButton(e.ToolId);

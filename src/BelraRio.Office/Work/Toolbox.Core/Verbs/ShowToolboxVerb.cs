@@ -13,7 +13,7 @@ namespace BelraRio.Toolbox
 
         protected override IAction ExecuteCore(object arg)
         {
-            if (Service.Service.Visibility == Visibility.Hidden)
+            if (Service.Service.Visibility != Visibility.Visible)
             {
                 Service.Service.Visibility = Visibility.Visible;
             }
