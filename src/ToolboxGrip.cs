@@ -32,6 +32,11 @@ namespace BelraRio.Toolbox
         public static DependencyProperty IsHideProperty = DependencyProperty.Register("IsHide", typeof(bool), typeof(ToolboxGrip), new PropertyMetadata(false));
         #endregion Fields
 
+        static ToolboxGrip()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(ToolboxGrip), new FrameworkPropertyMetadata(typeof(ToolboxGrip)));
+        }
+
         public ToolboxGrip()
         {
         }

@@ -42,6 +42,11 @@ namespace BelraRio.Toolbox
         private Dictionary<string, AnimationDescription> currentAnimations;
         #endregion
 
+        static ToolboxWindowControl()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(ToolboxWindowControl), new FrameworkPropertyMetadata(typeof(ToolboxWindowControl)));
+        }
+
         public ToolboxWindowControl()
             : base()
         {

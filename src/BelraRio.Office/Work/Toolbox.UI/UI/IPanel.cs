@@ -5,6 +5,17 @@ using BelraRio.Framework;
 
 namespace BelraRio.Toolbox
 {
+    /// <summary>
+    /// A panel of the toolbox window that holds controls.
+    /// </summary>
+    public interface IPanel
+    {
+        void Add(UIElement element);
+        void Insert(UIElement element, int index);
+        void Remove(UIElement element);
+        bool Contains(UIElement element);
+    }
+
     interface IMultiToolbarPanel : IPanel
     {
         int WrapIndex { get; }

@@ -15,6 +15,11 @@ namespace BelraRio.Toolbox
 
         #endregion
 
+        static DoubleColumnToolbarContainer()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(DoubleColumnToolbarContainer), new FrameworkPropertyMetadata(typeof(DoubleColumnToolbarContainer)));
+        }
+
         #region public property
 
         public bool IsCanDrop

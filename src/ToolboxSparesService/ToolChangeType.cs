@@ -1,0 +1,11 @@
+namespace BelraRio.Toolbox
+{
+    /// <summary>
+    /// The kind of a toolbar change.
+    /// </summary>
+    public enum ToolChangeType
+    {
+        Add,
+        Delete
+    }
+}
