@@ -391,12 +391,12 @@ namespace BelraRio.Toolbox
                     Rect contextMenuRect = GetContextMenuRect(this.ContextMenu);
                     Point hitPoint = GetHitPoint(dataPointer);
 
-                    if (this.ContextMenu != null)
+                    if (!contextMenuRect.Contains(hitPoint))
                     {
                         this.ContextMenu.IsOpen = false;
                     }
 
-                    if (this.mouseHookHandle != 0)
+                    if (!contextMenuRect.Contains(hitPoint) && this.mouseHookHandle != 0)
                     {
                         Win32.UnhookWindowsHookEx(this.mouseHookHandle);
                         this.mouseHookHandle = 0;

@@ -3,7 +3,6 @@ using System.Linq;
 using BelraRio.Framework;
 using System.Windows;
 
-
 namespace BelraRio.Toolbox
 {
     [AddIn("Components.ToolboxCustomMonitor")]

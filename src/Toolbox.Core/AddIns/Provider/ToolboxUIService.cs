@@ -284,6 +284,7 @@ namespace BelraRio.Toolbox
         {
             IToolboxContextMenuService contextMenuService = Service.GetService<IToolboxContextMenuService>( );
             System.Windows.Controls.ContextMenu contextMenu = contextMenuService.Get( "ToolboxMenu" );
+            contextMenuService.UpdateStatus( "ToolboxMenu" );
             
             ToolboxWindow.ShowContextMenu( contextMenu );
         }

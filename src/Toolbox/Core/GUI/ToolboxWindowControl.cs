@@ -7,7 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Interop;
 
-
 namespace BelraRio.Toolbox
 {
     public class ToolboxWindowControl : Window
