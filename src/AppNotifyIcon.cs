@@ -394,12 +394,12 @@ namespace BelraRio.Toolbox
                     if (!contextMenuRect.Contains(hitPoint))
                     {
                         this.ContextMenu.IsOpen = false;
-                    }
 
-                    if (!contextMenuRect.Contains(hitPoint) && this.mouseHookHandle != 0)
-                    {
-                        Win32.UnhookWindowsHookEx(this.mouseHookHandle);
-                        this.mouseHookHandle = 0;
+                        if (this.mouseHookHandle != 0)
+                        {
+                            Win32.UnhookWindowsHookEx(this.mouseHookHandle);
+                            this.mouseHookHandle = 0;
+                        }
                     }
                 }
             }
