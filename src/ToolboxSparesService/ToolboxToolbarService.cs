@@ -63,7 +63,7 @@ namespace BelraRio.Toolbox
             {
                 if (buttons.ContainsKey(tool))
                 {
-                    var del = buttons.Keys.ToList().IndexOf(tool);
+                    var del = manager.GetIndex(tool.ID);
                     var changeArgs = new ToolChangedArgs(id, ToolChangeType.Delete, del);
                     OnToolChanging(this, changeArgs);
                     if (changeArgs.IsLegal)
@@ -86,7 +86,10 @@ namespace BelraRio.Toolbox
         public void Insert(Tool tool, int index)
         {
             //unsafe change
-            this.OnToolChanging(this, new ToolChangedArgs(tool.ID, ToolChangeType.Add, index));
+            var changeArgs = new ToolChangedArgs(tool.ID, ToolChangeType.Add, index);
+            this.OnToolChanging(this, changeArgs);
+            if (!changeArgs.IsLegal)
+                return;
 
             //do change
             manager.AddTool(tool);
@@ -139,6 +142,7 @@ namespace BelraRio.Toolbox
                 if (buttons[tool] == sender)
                 {
                     OnFired(this, new ToolEventArgs(tool));
+                    break;
                 }
             }
         }

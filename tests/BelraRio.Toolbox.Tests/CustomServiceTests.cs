@@ -10,7 +10,7 @@ namespace BelraRio.Toolbox.Tests
         }
 
         [Fact]
-        public void SettingIsDesigning_RaisesIsDesigningChangedEveryTime()
+        public void SettingIsDesigning_RaisesIsDesigningChangedOnlyOnAChange()
         {
             IToolboxCustomService service = CreateService();
             int raised = 0;
@@ -20,7 +20,7 @@ namespace BelraRio.Toolbox.Tests
             service.IsDesigning = true;
             service.IsDesigning = false;
 
-            Assert.Equal(3, raised);
+            Assert.Equal(2, raised);
             Assert.False(service.IsDesigning);
         }
 

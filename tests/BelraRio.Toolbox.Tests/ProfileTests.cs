@@ -49,6 +49,24 @@ namespace BelraRio.Toolbox.Tests
         }
 
         [Fact]
+        public void ToolboxCustom_WithoutToolsOrHoldTools_ReadsTheOtherList()
+        {
+            string dataFolder = Path.Combine(Path.GetTempPath(), "BelraRio.Toolbox.Tests.Minimal");
+            Directory.CreateDirectory(dataFolder);
+            string file = Path.Combine(dataFolder, "ToolboxCustom.xml");
+
+            File.WriteAllText(file, "<ToolboxCustomConfig><Tools><Tool ID=\"Toolbox.Pen\" /></Tools></ToolboxCustomConfig>");
+            ToolboxCustomConfig config = CreateService(dataFolder).Get<ToolboxCustomConfig>(SettingsType.Application, "ToolboxCustom");
+            Assert.Equal(new[] { "Toolbox.Pen" }, config.Tools.Select(t => t.ID));
+            Assert.Empty(config.HoldTools);
+
+            File.WriteAllText(file, "<ToolboxCustomConfig><HoldTools><Tool ID=\"Toolbox.Select\" /></HoldTools></ToolboxCustomConfig>");
+            config = CreateService(dataFolder).Get<ToolboxCustomConfig>(SettingsType.Application, "ToolboxCustom");
+            Assert.Empty(config.Tools);
+            Assert.Equal(new[] { "Toolbox.Select" }, config.HoldTools.Select(t => t.ID));
+        }
+
+        [Fact]
         public void MissingFile_GivesNull()
         {
             ProfileService service = CreateService(Path.Combine(Path.GetTempPath(), "BelraRio.Toolbox.Tests.NoData"));

@@ -28,14 +28,14 @@ namespace BelraRio.Toolbox
 
                 ToolboxCustomConfig config = new ToolboxCustomConfig();
 
-                XmlNode root = doc.DocumentElement.SelectSingleNode("Tools");
+                XmlNode root = doc.DocumentElement.SelectSingleNode("Tools") ?? doc.CreateElement("Tools");
                 foreach (XmlElement toolElem in root.SelectNodes("Tool"))
                 {
                     ToolReference reference = ConfiguratorHelper.LoadToolReference(toolElem);
                     if (reference != null) config.Tools.Add(reference);
                 }
 
-                XmlNode holdtoolNode = doc.DocumentElement.SelectSingleNode("HoldTools");
+                XmlNode holdtoolNode = doc.DocumentElement.SelectSingleNode("HoldTools") ?? doc.CreateElement("HoldTools");
                 foreach (XmlElement toolElem in holdtoolNode.SelectNodes("Tool"))
                 {
                     ToolReference reference = ConfiguratorHelper.LoadToolReference(toolElem);

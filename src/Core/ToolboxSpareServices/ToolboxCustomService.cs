@@ -36,8 +36,8 @@ namespace BelraRio.Toolbox
                 if (isDesigning != value)
                 {
                     isDesigning = value;
+                    OnIsDesigningChanged(this, EventArgs.Empty);
                 }
-                OnIsDesigningChanged(this, EventArgs.Empty);
             }
         }
 

@@ -39,6 +39,7 @@ namespace BelraRio.Toolbox
             IToolboxVerb verb = GetVerb( verbID );
             if ( verb != null )
             {
+                verb.Executed -= Verb_Executed;
                 this.verbs.Remove( verb );
             }
         }

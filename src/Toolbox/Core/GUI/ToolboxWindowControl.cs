@@ -506,7 +506,7 @@ namespace BelraRio.Toolbox
 
         private void BuildAnimation(AnimationDescription des)
         {
-            double step = Math.Abs(des.FromValue - des.ToValue + 1);
+            double step = Math.Abs(des.FromValue - des.ToValue) + 1;
             step = Math.Max(1, step);
             TimeSpan time = TimeSpan.FromMilliseconds(step * des.Speed);
             DoubleAnimation animation = new DoubleAnimation(

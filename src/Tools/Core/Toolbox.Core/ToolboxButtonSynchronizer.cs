@@ -183,7 +183,7 @@ namespace BelraRio.Toolbox
             IToolboxUIService toolboxUIService = this.Service.GetService<IToolboxUIService>();
             IProfileService profileService = this.Service.AppService.GetService<IProfileService>();
             IMultiToolbarPanel panel = toolboxUIService.Window.GetPanel("Toolbar") as IMultiToolbarPanel;
-            ToolboxConfig toolboxConfig = profileService.Get<ToolboxConfig>(SettingsType.System, "Toolbox");
+            ToolboxConfig toolboxConfig = profileService.Get<ToolboxConfig>(SettingsType.System, "Toolbox") ?? new ToolboxConfig { Tools = new List<ToolReference>() };
             toolboxConfig.Alignment = toolboxUIService.Alignment;
             if (toolboxUIService.Alignment == HorizontalAlignment.Left)
             {
@@ -273,7 +273,7 @@ namespace BelraRio.Toolbox
                     presenter.Initialize(service);
                 }
                 Button button = this.subToolbarService.GetButton(verbTool.ID) as Button;
-                if ((button != null) && ((presenter.Size.Width <= button.Width) || (presenter.Size.Height <= button.Height)))
+                if ((button != null) && ((presenter.Size.Width <= button.Width) && (presenter.Size.Height <= button.Height)))
                 {
                     this.subToolbarService.SetContent(verbTool.ID, presenter.Content);
                     this.toolboxPreviewService.Add(presenter);

@@ -51,7 +51,7 @@ namespace BelraRio.Toolbox
             string toolName = parts[1];
 
             IDrawToolService drawTool = GetWorkService<IDrawToolService>();
-            if (drawTool.ActiveTool == null || drawTool.ActiveTool.ID != toolName)
+            if (drawTool.ActiveGroup == null || drawTool.ActiveGroup.ID != groupName || drawTool.ActiveTool == null || drawTool.ActiveTool.ID != toolName)
             {
                 drawTool.Active(groupName, toolName);
             }

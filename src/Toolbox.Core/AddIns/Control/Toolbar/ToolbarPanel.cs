@@ -16,6 +16,7 @@ namespace BelraRio.Toolbox
         {
             this.toolbar = tb;
             this.toolbar.ButtonDoubleClickd += Toolbar_ButtonDoubleClickd;
+            this.toolbar.SizeChanged += OnSizeChanged;
         }
 
         public Brush Background

@@ -188,6 +188,8 @@ namespace BelraRio.Toolbox
         public override bool? ShowDialog(IWindowWrapper owner)
         {
             OnShowing(this, EventArgs.Empty);
+            Update();
+            window.Owner = (owner != null) ? owner.Handle : null;
             return window.ShowDialog();
         }
 
