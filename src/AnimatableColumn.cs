@@ -7,7 +7,7 @@ namespace BelraRio.Toolbox
     public class AnimatableColumn : ColumnDefinition
     {
         public static readonly DependencyProperty AnimatableColumnWidthProperty =
-    DependencyProperty.Register("AnimatableColumnWidth", typeof(Double), typeof(ColumnDefinition), new PropertyMetadata((object)0d));
+    DependencyProperty.Register("AnimatableColumnWidth", typeof(Double), typeof(ColumnDefinition), new PropertyMetadata(0d));
 
         protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {

@@ -162,8 +162,7 @@ namespace BelraRio.Toolbox
                 do
                 {
                     assumed = handler;
-                    EventHandler value2 = assumed + value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.click, value2, assumed);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.click, assumed + value, assumed);
                 }
                 while (handler != assumed);
             }
@@ -174,8 +173,7 @@ namespace BelraRio.Toolbox
                 do
                 {
                     assumed = handler;
-                    EventHandler value2 = assumed - value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.click, value2, assumed);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.click, assumed - value, assumed);
                 }
                 while (handler != assumed);
             }
@@ -195,8 +193,7 @@ namespace BelraRio.Toolbox
                 do
                 {
                     assumed = handler;
-                    EventHandler value2 = assumed + value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.doubleClick, value2, assumed);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.doubleClick, assumed + value, assumed);
                 }
                 while (handler != assumed);
             }
@@ -207,8 +204,7 @@ namespace BelraRio.Toolbox
                 do
                 {
                     assumed = handler;
-                    EventHandler value2 = assumed - value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.doubleClick, value2, assumed);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.doubleClick, assumed - value, assumed);
                 }
                 while (handler != assumed);
             }
@@ -224,26 +220,24 @@ namespace BelraRio.Toolbox
             add
             {
                 EventHandler<MouseButtonEventArgs> handler = this.mouseDown;
-                EventHandler<MouseButtonEventArgs> test;
+                EventHandler<MouseButtonEventArgs> assumed;
                 do
                 {
-                    test = handler;
-                    EventHandler<MouseButtonEventArgs> value2 = test + value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.mouseDown, value2, test);
+                    assumed = handler;
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.mouseDown, assumed + value, assumed);
                 }
-                while (handler != test);
+                while (handler != assumed);
             }
             remove
             {
                 EventHandler<MouseButtonEventArgs> handler = this.mouseDown;
-                EventHandler<MouseButtonEventArgs> test;
+                EventHandler<MouseButtonEventArgs> assumed;
                 do
                 {
-                    test = handler;
-                    EventHandler<MouseButtonEventArgs> value2 = test - value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.mouseDown, value2, test);
+                    assumed = handler;
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.mouseDown, assumed - value, assumed);
                 }
-                while (handler != test);
+                while (handler != assumed);
             }
         }
 
@@ -257,26 +251,24 @@ namespace BelraRio.Toolbox
             add
             {
                 EventHandler<MouseButtonEventArgs> handler = this.mouseUp;
-                EventHandler<MouseButtonEventArgs> test;
+                EventHandler<MouseButtonEventArgs> assumed;
                 do
                 {
-                    test = handler;
-                    EventHandler<MouseButtonEventArgs> value2 = test + value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.mouseUp, value2, test);
+                    assumed = handler;
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.mouseUp, assumed + value, assumed);
                 }
-                while (handler != test);
+                while (handler != assumed);
             }
             remove
             {
                 EventHandler<MouseButtonEventArgs> handler = this.mouseUp;
-                EventHandler<MouseButtonEventArgs> test;
+                EventHandler<MouseButtonEventArgs> assumed;
                 do
                 {
-                    test = handler;
-                    EventHandler<MouseButtonEventArgs> value2 = test - value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.mouseUp, value2, test);
+                    assumed = handler;
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.mouseUp, assumed - value, assumed);
                 }
-                while (handler != test);
+                while (handler != assumed);
             }
         }
         #endregion Events

@@ -18,8 +18,8 @@ namespace BelraRio.Toolbox
                 if (provider.ActiveWorkshop != null)
                 {
                     IVerbService service = provider.ActiveWorkshop.GetService<IVerbService>();
-                    IVerb undo = service.GetVerb(new VerbID("Workshop", "SmartDelete"));
-                    return undo != null && undo.Enabled;
+                    IVerb smartDelete = service.GetVerb(new VerbID("Workshop", "SmartDelete"));
+                    return smartDelete != null && smartDelete.Enabled;
                 }
                 return false;
             }
@@ -31,8 +31,8 @@ namespace BelraRio.Toolbox
             if (provider.ActiveWorkshop != null)
             {
                 IVerbService service = provider.ActiveWorkshop.GetService<IVerbService>();
-                IVerb undo = service.GetVerb(new VerbID("Workshop", "SmartDelete"));
-                undo.Execute(null);
+                IVerb smartDelete = service.GetVerb(new VerbID("Workshop", "SmartDelete"));
+                smartDelete.Execute(null);
             }
             return null;
         }

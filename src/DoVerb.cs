@@ -18,8 +18,8 @@ namespace BelraRio.Toolbox
                 if (provider.ActiveWorkshop != null)
                 {
                     IVerbService service = provider.ActiveWorkshop.GetService<IVerbService>();
-                    IVerb undo = service.GetVerb(new VerbID("Document", "Do"));
-                    return undo != null && undo.Enabled;
+                    IVerb doVerb = service.GetVerb(new VerbID("Document", "Do"));
+                    return doVerb != null && doVerb.Enabled;
                 }
                 return false;
             }
@@ -31,8 +31,8 @@ namespace BelraRio.Toolbox
             if (provider.ActiveWorkshop != null)
             {
                 IVerbService service = provider.ActiveWorkshop.GetService<IVerbService>();
-                IVerb undo = service.GetVerb(new VerbID("Document", "Do"));
-                undo.Execute(null);
+                IVerb doVerb = service.GetVerb(new VerbID("Document", "Do"));
+                doVerb.Execute(null);
             }
             return null;
         }

@@ -78,17 +78,17 @@ namespace BelraRio.Toolbox
 
                 this.LoadToolbar(toolboxConfig, toolboxToolbarService, toolboxUIService);
                 toolboxUIService.Alignment = toolboxConfig.Alignment;
-                double num2 = 0.0;
+                double left = 0.0;
                 if (toolboxUIService.Alignment == HorizontalAlignment.Left)
                 {
-                    num2 = SystemParameters.PrimaryScreenWidth * toolboxConfig.Left;
+                    left = SystemParameters.PrimaryScreenWidth * toolboxConfig.Left;
                 }
                 else
                 {
-                    double num3 = SystemParameters.PrimaryScreenWidth * toolboxConfig.Left;
-                    num2 = (SystemParameters.PrimaryScreenWidth - windowHandle.Handle.Width) - num3;
+                    double right = SystemParameters.PrimaryScreenWidth * toolboxConfig.Left;
+                    left = (SystemParameters.PrimaryScreenWidth - windowHandle.Handle.Width) - right;
                 }
-                toolboxUIService.Location = new Point(num2, SystemParameters.PrimaryScreenHeight * toolboxConfig.Top);
+                toolboxUIService.Location = new Point(left, SystemParameters.PrimaryScreenHeight * toolboxConfig.Top);
                 swapControl.Alignment = (toolboxUIService.Alignment == HorizontalAlignment.Left) ? HorizontalAlignment.Right : HorizontalAlignment.Left;
                 if (toolboxConfig.IsHide)
                 {
@@ -154,24 +154,24 @@ namespace BelraRio.Toolbox
             this.disposed = true;
         }
 
-        private void LoadToolbar(ToolboxConfig config, IToolboxToolbarService tbtb, IToolboxUIService ui)
+        private void LoadToolbar(ToolboxConfig config, IToolboxToolbarService toolbarService, IToolboxUIService ui)
         {
             foreach (ToolReference toolReference in config.Tools)
             {
                 Tool tool = this.toolService.Get(toolReference.ID);
-                tbtb.Add(tool);
+                toolbarService.Add(tool);
             }
 
             ui.Window.IsMultiLine = config.IsMultiLine;
 
             IToolbarWindowWrapper windowHandle = ui.Window;
             IMultiToolbarPanel panel = windowHandle.GetPanel("Toolbar") as IMultiToolbarPanel;
-            int multiIndex = (config.MultiIndex == -1) ? tbtb.Tools.Count() : config.MultiIndex;
+            int multiIndex = (config.MultiIndex == -1) ? toolbarService.Tools.Count() : config.MultiIndex;
             int row = 0;
-            foreach (Tool tool in tbtb.Tools)
+            foreach (Tool tool in toolbarService.Tools)
             {
                 int column = (row < multiIndex) ? 0 : -1;
-                IToolbarButton button = tbtb.GetButton(tool.ID);
+                IToolbarButton button = toolbarService.GetButton(tool.ID);
                 panel.Add(button.Control, row, column);
                 row++;
             }
@@ -191,8 +191,8 @@ namespace BelraRio.Toolbox
             }
             else
             {
-                double num = (SystemParameters.PrimaryScreenWidth - toolboxUIService.Location.X) - toolboxUIService.Window.Handle.Width;
-                toolboxConfig.Left = num / SystemParameters.PrimaryScreenWidth;
+                double right = (SystemParameters.PrimaryScreenWidth - toolboxUIService.Location.X) - toolboxUIService.Window.Handle.Width;
+                toolboxConfig.Left = right / SystemParameters.PrimaryScreenWidth;
             }
             toolboxConfig.Top = toolboxUIService.Location.Y / SystemParameters.PrimaryScreenHeight;
             toolboxConfig.IsHide = toolboxUIService.IsHide;
@@ -301,7 +301,7 @@ namespace BelraRio.Toolbox
                 IToolbarButton toolbarButton = toolboxToolbarService.GetButton(tool.ID);
                 if (toolbarButton.Control == sender)
                 {
-                    if (Enumerable.SingleOrDefault<ToolReference>((IEnumerable<ToolReference>)this.customConfig.HoldTools, h => h.ID == tool.ID) == null)
+                    if (this.customConfig.HoldTools.SingleOrDefault(h => h.ID == tool.ID) == null)
                     {
                         toolboxToolbarService.Remove(tool.ID);
                         return;
@@ -316,7 +316,7 @@ namespace BelraRio.Toolbox
 
         private void DrawToolService_Updated(object sender, EventArgs e)
         {
-            IPreviewPresenter presenter = Enumerable.SingleOrDefault<IPreviewPresenter>(toolboxPreviewService.PreviewPresenters, p => p.Tool == drawToolService.ActiveTool);
+            IPreviewPresenter presenter = toolboxPreviewService.PreviewPresenters.SingleOrDefault(p => p.Tool == drawToolService.ActiveTool);
             if(presenter!=null)
                 presenter.Update();
         }

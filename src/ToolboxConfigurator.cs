@@ -91,23 +91,23 @@ namespace BelraRio.Toolbox
 
         protected override void SaveConfig(object config)
         {
-            ToolboxConfig config2 = config as ToolboxConfig;
-            if (config2 != null)
+            ToolboxConfig toolboxConfig = config as ToolboxConfig;
+            if (toolboxConfig != null)
             {
                 XmlDocument document = ConfiguratorHelper.CreateDocument();
-                XmlElement newChild = document.CreateElement("ToolboxConfig");
-                newChild.SetAttribute("Alignment", config2.Alignment.ToString());
-                newChild.SetAttribute("Left", config2.Left.ToString());
-                newChild.SetAttribute("Top", config2.Top.ToString());
-                newChild.SetAttribute("IsHide", config2.IsHide.ToString());
-                newChild.SetAttribute("IsMultiLine", config2.IsMultiLine.ToString());
-                newChild.SetAttribute("MultiIndex", config2.MultiIndex.ToString());
-                foreach (ToolReference reference in config2.Tools)
+                XmlElement root = document.CreateElement("ToolboxConfig");
+                root.SetAttribute("Alignment", toolboxConfig.Alignment.ToString());
+                root.SetAttribute("Left", toolboxConfig.Left.ToString());
+                root.SetAttribute("Top", toolboxConfig.Top.ToString());
+                root.SetAttribute("IsHide", toolboxConfig.IsHide.ToString());
+                root.SetAttribute("IsMultiLine", toolboxConfig.IsMultiLine.ToString());
+                root.SetAttribute("MultiIndex", toolboxConfig.MultiIndex.ToString());
+                foreach (ToolReference reference in toolboxConfig.Tools)
                 {
-                    newChild.AppendChild(ConfiguratorHelper.SaveToolReference(document, reference));
+                    root.AppendChild(ConfiguratorHelper.SaveToolReference(document, reference));
                 }
 
-                document.AppendChild(newChild);
+                document.AppendChild(root);
                 document.Save(base.Userfile);
             }
         }

@@ -83,7 +83,7 @@ namespace BelraRio.Toolbox
             {
                 isSelfHide = false;
                 customWindowWrapper.Handle.ShowActivated = false;
-                customWindowWrapper.Show((IWindowWrapper)ui.Window);
+                customWindowWrapper.Show(ui.Window);
                 customWindowWrapper.Handle.ShowActivated = true;
             }
             else if (toolboxCustomService.IsDesigning == true)
@@ -206,7 +206,7 @@ namespace BelraRio.Toolbox
                     customWindowWrapper.Handle.Left = width - customWindowWrapper.Handle.Width - 100;
                     customWindowWrapper.Handle.Top = 140;
                 }                
-                customWindowWrapper.Show((IWindowWrapper)ui.Window);
+                customWindowWrapper.Show(ui.Window);
                 customWindowWrapper.Handle.ShowActivated = true;
 
                 foreach (Tool tool in toolbar.Tools)

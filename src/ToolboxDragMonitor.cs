@@ -38,7 +38,7 @@ namespace BelraRio.Toolbox
 
             var uiService = this.Service.GetService<IToolboxUIService>();
 
-            var wrapper = uiService.Window as IToolbarWindowWrapper;
+            var wrapper = uiService.Window;
             wrapper.Draging += this.ToolboxWindow_Draging;
             wrapper.Droped += this.ToolboxWindow_Droped;
             wrapper.ButtonDrag += this.ToolboxWindow_ButtonDrag;
@@ -60,7 +60,7 @@ namespace BelraRio.Toolbox
                 if (disposing)
                 {
                     var uiService = this.Service.GetService<IToolboxUIService>();
-                    var wrapper = uiService.Window as IToolbarWindowWrapper;
+                    var wrapper = uiService.Window;
                     wrapper.Draging -= this.ToolboxWindow_Draging;
                     wrapper.Droped -= this.ToolboxWindow_Droped;
                     wrapper.ButtonDrag -= this.ToolboxWindow_ButtonDrag;
@@ -95,9 +95,9 @@ namespace BelraRio.Toolbox
                         isSelfDrag = true;
                         isSelfDrop = false;
                         var data = new DataObject(ToolDataFormat, tool.ID);
-                        var sdService = BelraRio.Env.GetService<IDragService>();
+                        var dragService = BelraRio.Env.GetService<IDragService>();
 
-                        sdService.DoDragDrop(uiService.Window.Handle, data, DragDropEffects.Copy);
+                        dragService.DoDragDrop(uiService.Window.Handle, data, DragDropEffects.Copy);
                         isSelfDrag = false;
 
                         if (!isSelfDrop)

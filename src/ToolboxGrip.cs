@@ -135,8 +135,7 @@ namespace BelraRio.Toolbox
                 do
                 {
                     assumed = handler;
-                    EventHandler value2 = assumed + value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.lefted, value2, assumed);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.lefted, assumed + value, assumed);
                 }
                 while (handler != assumed);
             }
@@ -147,8 +146,7 @@ namespace BelraRio.Toolbox
                 do
                 {
                     assumed = handler;
-                    EventHandler value2 = assumed - value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.lefted, value2, assumed);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.lefted, assumed - value, assumed);
                 }
                 while (handler != assumed);
             }
@@ -168,8 +166,7 @@ namespace BelraRio.Toolbox
                 do
                 {
                     assumed = handler;
-                    EventHandler value2 = assumed + value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.hided, value2, assumed);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.hided, assumed + value, assumed);
                 }
                 while (handler != assumed);
             }
@@ -180,8 +177,7 @@ namespace BelraRio.Toolbox
                 do
                 {
                     assumed = handler;
-                    EventHandler value2 = assumed - value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.hided, value2, assumed);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.hided, assumed - value, assumed);
                 }
                 while (handler != assumed);
             }
@@ -201,8 +197,7 @@ namespace BelraRio.Toolbox
                 do
                 {
                     assumed = handler;
-                    EventHandler<MoveEventArgs> value2 = assumed + value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.move, value2, assumed);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.move, assumed + value, assumed);
                 }
                 while (handler != assumed);
             }
@@ -213,8 +208,7 @@ namespace BelraRio.Toolbox
                 do
                 {
                     assumed = handler;
-                    EventHandler<MoveEventArgs> value2 = assumed - value;
-                    handler = System.Threading.Interlocked.CompareExchange(ref this.move, value2, assumed);
+                    handler = System.Threading.Interlocked.CompareExchange(ref this.move, assumed - value, assumed);
                 }
                 while (handler != assumed);
             }

@@ -10,7 +10,7 @@ namespace BelraRio.Toolbox
     [AddIn("Components.ToolboxSubToolbarMonitor")]
     internal class ToolboxSubToolbarMonitor: IToolboxComponent
     {
-        private IToolboxSubToolbarService tbstb;
+        private IToolboxSubToolbarService subToolbarService;
 
         private bool disposed = false;
 
@@ -22,7 +22,7 @@ namespace BelraRio.Toolbox
         {
             this.Service = service;
 
-            this.tbstb = this.Service.GetService<IToolboxSubToolbarService>();
+            this.subToolbarService = this.Service.GetService<IToolboxSubToolbarService>();
             IToolboxUIService ui = this.Service.GetService<IToolboxUIService>();
             SubToolBarControl control = ui.GetControl<SubToolBarControl>("Toolbox.SubTool");
             IToolbarWindowWrapper wrapper = ui.Window; 
@@ -30,9 +30,9 @@ namespace BelraRio.Toolbox
             p.Add(control);
             control.Visibility = Visibility.Collapsed;
 
-            this.tbstb.Shown += new EventHandler(ToolboxSubToolbarService_Opened);
-            this.tbstb.Closing += new EventHandler(ToolboxSubToolbarService_Closing);
-            this.tbstb.Click += new EventHandler<ToolEventArgs>(ToolboxSubToolbarService_Click);
+            this.subToolbarService.Shown += new EventHandler(ToolboxSubToolbarService_Opened);
+            this.subToolbarService.Closing += new EventHandler(ToolboxSubToolbarService_Closing);
+            this.subToolbarService.Click += new EventHandler<ToolEventArgs>(ToolboxSubToolbarService_Click);
         }
 
         public IToolboxService Service
@@ -53,11 +53,11 @@ namespace BelraRio.Toolbox
             {
                 if (disposing)
                 {
-                    this.tbstb.Shown -= new EventHandler(ToolboxSubToolbarService_Opened);
-                    this.tbstb.Closing -= new EventHandler(ToolboxSubToolbarService_Closing);
-                    this.tbstb.Click -= new EventHandler<ToolEventArgs>(ToolboxSubToolbarService_Click);
+                    this.subToolbarService.Shown -= new EventHandler(ToolboxSubToolbarService_Opened);
+                    this.subToolbarService.Closing -= new EventHandler(ToolboxSubToolbarService_Closing);
+                    this.subToolbarService.Click -= new EventHandler<ToolEventArgs>(ToolboxSubToolbarService_Click);
 
-                    this.tbstb = null;
+                    this.subToolbarService = null;
                     this.Service = null;
                 }
                 disposed = true;
@@ -87,11 +87,11 @@ namespace BelraRio.Toolbox
         {
             IToolboxUIService ui = this.Service.GetService<IToolboxUIService>();
             SubToolBarControl control = ui.GetControl<SubToolBarControl>("Toolbox.SubTool");
-            IEnumerable<Tool> tools = tbstb.GetSubToolbar(tbstb.ActiveGroup);
+            IEnumerable<Tool> tools = subToolbarService.GetSubToolbar(subToolbarService.ActiveGroup);
             control.Clear();
             foreach (var tool in tools)
             {
-                IToolbarButton button = tbstb.GetButton(tool.ID);
+                IToolbarButton button = subToolbarService.GetButton(tool.ID);
                 if (button != null && button.Control != null)
                 {
                     control.Add(button.Control);

@@ -6,7 +6,7 @@ namespace BelraRio.Toolbox
     [AddIn("Components.ToolboxToolbarMonitor")]
     internal class ToolboxToolbarMonitor : IToolboxComponent
     {
-        private IToolboxToolbarService tbtb;
+        private IToolboxToolbarService toolbarService;
 
         private bool disposed = false;
 
@@ -18,8 +18,8 @@ namespace BelraRio.Toolbox
         {
             this.Service = service;
 
-            this.tbtb = this.Service.GetService<IToolboxToolbarService>();
-            this.tbtb.Click += new EventHandler<ToolEventArgs>(ToolboxToolbarService_Click);
+            this.toolbarService = this.Service.GetService<IToolboxToolbarService>();
+            this.toolbarService.Click += new EventHandler<ToolEventArgs>(ToolboxToolbarService_Click);
         }
 
         public IToolboxService Service
@@ -40,9 +40,9 @@ namespace BelraRio.Toolbox
             {
                 if (disposing)
                 {
-                    this.tbtb.Click -= new EventHandler<ToolEventArgs>(ToolboxToolbarService_Click);
+                    this.toolbarService.Click -= new EventHandler<ToolEventArgs>(ToolboxToolbarService_Click);
 
-                    this.tbtb = null;
+                    this.toolbarService = null;
                     this.Service = null;
                 }
                 disposed = true;

@@ -22,7 +22,7 @@ namespace BelraRio.Toolbox
         {
             Service = service;
 
-            IToolboxVerbService service2 = service.GetService<IToolboxVerbService>( );
+            IToolboxVerbService verbService = service.GetService<IToolboxVerbService>( );
 
             Type[] types = Env.GetAddInTypes<IToolboxVerb>( );
 
@@ -41,7 +41,7 @@ namespace BelraRio.Toolbox
                     {
                         instance.Initialize( service );
 
-                        service2.Add( instance );
+                        verbService.Add( instance );
                     }
                 }
             }
